@@ -153,7 +153,7 @@ namespace Snake
 
             int a;
 
-            for (a = 0; a < snake.List().Count - 1; a++)
+            for (a = 0; a < snake.List().Count; a++)
             {
                 myBuffer.Graphics.FillRectangle(blue, snake.List()[a].X * 20, snake.List()[a].Y * 20, 20, 20);
             }

@@ -136,6 +136,27 @@ namespace Snake.Tests
         }
 
         [Fact]
+        public void PaintDrawsEveryCellOfTheChainAndTheItem()
+        {
+            using (Form1 form = Started(new Point(15, 15)))
+            using (Bitmap bitmap = new Bitmap(400, 400))
+            {
+                Tick(form);
+                form.Refresh();
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    ((BufferedGraphics)Get(form, "myBuffer")).Render(graphics);
+                }
+                foreach (Point cell in Snake(form).List())
+                {
+                    Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(cell.X * 20 + 10, cell.Y * 20 + 10).ToArgb());
+                }
+                Assert.Equal(Color.Lime.ToArgb(), bitmap.GetPixel(15 * 20 + 10, 15 * 20 + 10).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(1 * 20 + 10, 1 * 20 + 10).ToArgb());
+            }
+        }
+
+        [Fact]
         public void QueueDequeueDropsTheOldestAndAnEmptyQueueThrows()
         {
             PointQueue queue = new PointQueue(20, 20);
