@@ -17,6 +17,8 @@ namespace Snake
         int food;
         Point currentfood;
         Random rn; 
+        // Set by each tick (and for the first paint), cleared by the paint that draws.
+        bool ticked = true;
 
 
         public Form1()
@@ -140,11 +142,16 @@ namespace Snake
 
 
 
+            ticked = true;
             this.Invalidate();
         }
 
         private void Form1_Paint(object sender, PaintEventArgs e)
         {
+            // A repaint that follows no tick shows the buffer as it stands, so one collision
+            // is found once.
+            if (!ticked) { myBuffer.Render(); return; }
+            ticked = false;
             myBuffer.Graphics.Clear(Color.Black);
 
             SolidBrush blue = new SolidBrush(Color.Blue);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -153,6 +154,55 @@ namespace Snake.Tests
                 }
                 Assert.Equal(Color.Lime.ToArgb(), bitmap.GetPixel(15 * 20 + 10, 15 * 20 + 10).ToArgb());
                 Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(1 * 20 + 10, 1 * 20 + 10).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void RunningIntoItselfShowsOneMessageAndStartsOverWithSevenCells()
+        {
+            using (Form1 form = Started(new Point(15, 15)))
+            using (Timer closer = new Timer())
+            {
+                // Nine cells after two items, round a ring; turning up from (5,6) lands on (5,5).
+                PointQueue snake = new PointQueue(20, 20);
+                foreach (Point cell in new[] { new Point(4, 5), new Point(5, 5), new Point(6, 5), new Point(7, 5), new Point(7, 6),
+                    new Point(7, 7), new Point(6, 7), new Point(5, 7), new Point(5, 6) })
+                {
+                    snake.Enqueue(cell);
+                }
+                Set(form, "snake", snake);
+                Set(form, "dir", 2);
+                Set(form, "food", 2);
+                Timer(form).Interval = 180;
+                Key(form, Keys.Up);
+
+                int messages = 0;
+                closer.Interval = 50;
+                closer.Tick += (sender, e) =>
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    {
+                        messages++;
+                        open.Close();
+                    }
+                };
+                closer.Start();
+                Tick(form);
+                form.Refresh();
+                // Lets the repaints that follow the message happen, with timer1 stopped again so
+                // the chain stays where it is.
+                Timer(form).Enabled = false;
+                for (int a = 0; a < 20; a++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(25);
+                }
+                closer.Stop();
+
+                Assert.Equal(1, messages);
+                Assert.Equal(200, Timer(form).Interval);
+                Assert.Equal(7, Snake(form).List().Count);
+                Assert.Equal(0, Get(form, "food"));
             }
         }
 
