@@ -189,9 +189,7 @@ namespace Snake.Tests
                 closer.Start();
                 Tick(form);
                 form.Refresh();
-                // Lets the repaints that follow the message happen, with timer1 stopped again so
-                // the chain stays where it is.
-                Timer(form).Enabled = false;
+                // Lets the repaints that follow the message happen.
                 for (int a = 0; a < 20; a++)
                 {
                     Application.DoEvents();
@@ -200,6 +198,7 @@ namespace Snake.Tests
                 closer.Stop();
 
                 Assert.Equal(1, messages);
+                Assert.True(Timer(form).Enabled);
                 Assert.Equal(200, Timer(form).Interval);
                 Assert.Equal(7, Snake(form).List().Count);
                 Assert.Equal(0, Get(form, "food"));
