@@ -166,15 +166,19 @@ namespace Snake
             }
 
             myBuffer.Graphics.FillRectangle(green, currentfood.X * 20, currentfood.Y * 20, 20, 20);
+            blue.Dispose();
+            green.Dispose();
 
             int b;
+            Pen grid = new Pen(Color.FromArgb(10, 10, 10));
 
             for (b = 0; b < 20; b++)
             {
-                myBuffer.Graphics.DrawLine(new Pen(Color.FromArgb(10, 10, 10)), 0, b * 20, 1000, b * 20);
-                myBuffer.Graphics.DrawLine(new Pen(Color.FromArgb(10, 10, 10)), b * 20, 0, b * 20, 1000);
+                myBuffer.Graphics.DrawLine(grid, 0, b * 20, 1000, b * 20);
+                myBuffer.Graphics.DrawLine(grid, b * 20, 0, b * 20, 1000);
 
             }
+            grid.Dispose();
             int c;
             // A collision is any earlier cell equal to the leading cell.
             for (c = 0; c < snake.List().Count - 1; c++)
@@ -184,6 +188,7 @@ namespace Snake
                     //losegame
                 
                     myBuffer.Graphics.FillRectangle(red, snake.Tail().X * 20, snake.Tail().Y * 20, 20, 20); 
+                    red.Dispose();
                     // The timer stops so no ticks move the chain while the message is open.
                     timer1.Enabled = false;
                     myBuffer.Render();
@@ -208,6 +213,7 @@ namespace Snake
 
 
             }
+            red.Dispose();
             myBuffer.Render();
 
         }
