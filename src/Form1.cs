@@ -108,10 +108,10 @@ namespace Snake
             switch (dir)
             {
                 case 0:
-                        snake.Enqueue(new Point(snake.Tail().X + 1, snake.Tail().Y)); ;
+                        snake.Enqueue(new Point(snake.Tail().X + 1, snake.Tail().Y));
                     break;
                 case 1:
-                        snake.Enqueue(new Point(snake.Tail().X, snake.Tail().Y + 1)); ;
+                        snake.Enqueue(new Point(snake.Tail().X, snake.Tail().Y + 1));
                     break;
                 case 2:
                         snake.Enqueue(new Point(snake.Tail().X - 1, snake.Tail().Y)); 
